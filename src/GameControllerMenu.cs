@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// The game controller of menu scenes.
+public class GameControllerMenu : MonoBehaviour
+{
+    public Menus menus;
+}
