@@ -11,9 +11,7 @@ public static class Example
     {
         StockStore();
         SetInAppPricesToButtons shop = BuildScene(args.Length > 0 ? args[0] : "MainMenu");
-        MenuManager canvas = shop.transform.parent.gameObject.GetComponent<MenuManager>();
-
-        canvas.ShowMenu(shop.gameObject);
+        MenuManager canvas = OpenShop(shop);
         Console.WriteLine("Shop buttons: " + shop.inAppButton1Text.text + " | " + shop.inAppButton2Text.text + " | " + shop.inAppButton3Text.text);
 
         // The small pack's buy button; the stand-in store declines it as unpaid.
@@ -69,6 +67,14 @@ public static class Example
             new GameObject("GameControllerMenu").AddComponent<GameControllerMenu>().menus = menus;
         }
         return shop;
+    }
+
+    // Opens the shop through its canvas's MenuManager, which it returns.
+    public static MenuManager OpenShop(SetInAppPricesToButtons shop)
+    {
+        MenuManager canvas = shop.transform.parent.gameObject.GetComponent<MenuManager>();
+        canvas.ShowMenu(shop.gameObject);
+        return canvas;
     }
 
     static GameObject Child(string name, GameObject parent)

@@ -25,13 +25,6 @@ public class CoinShopTests : IDisposable
         InAppManager.Instance.gameObject.SetActive(false);
     }
 
-    static MenuManager OpenShop(SetInAppPricesToButtons shop)
-    {
-        MenuManager canvas = shop.transform.parent.gameObject.GetComponent<MenuManager>();
-        canvas.ShowMenu(shop.gameObject);
-        return canvas;
-    }
-
     [Fact]
     public void CheatToolOnThePhoneTurnsBuyingOff()
     {
@@ -110,7 +103,7 @@ public class CoinShopTests : IDisposable
     {
         SetInAppPricesToButtons shop = Example.BuildScene(sceneName);
 
-        MenuManager canvas = OpenShop(shop);
+        MenuManager canvas = Example.OpenShop(shop);
 
         Assert.Equal("$0.99 $4.99 $9.99", shop.inAppButton1Text.text + " " + shop.inAppButton2Text.text + " " + shop.inAppButton3Text.text);
         Assert.Equal(buttonsShowWhileOpen, shop.addCoinsPlusButton.activeSelf);
@@ -131,7 +124,7 @@ public class CoinShopTests : IDisposable
     {
         OpenIAB.paymentAccepted = paid;
         SetInAppPricesToButtons shop = Example.BuildScene(sceneName);
-        MenuManager canvas = OpenShop(shop);
+        MenuManager canvas = Example.OpenShop(shop);
         InAppManager.Instance.PurchaseProduct(0);
         Time.timeScale = 0f;
 
@@ -149,7 +142,7 @@ public class CoinShopTests : IDisposable
         Application.productName = "Hidden Coin Shop";
         SetInAppPricesToButtons shop = Example.BuildScene("MainMenu");
         GameObject.Find("GameControllerMenu").name = "GameControllers";
-        MenuManager canvas = OpenShop(shop);
+        MenuManager canvas = Example.OpenShop(shop);
 
         shop.InAppBackButtonAction();
 
