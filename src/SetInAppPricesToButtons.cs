@@ -47,10 +47,10 @@ public class SetInAppPricesToButtons : MonoBehaviour
             {
                 // The third child of the shop's parent is treated as the settings menu, so
                 // reordering that hierarchy changes where Back leads.
-                GameObject mainMenu = transform.parent.gameObject;
-                GameObject settingsMenu = mainMenu.transform.GetChild(2).gameObject;
+                GameObject canvas = transform.parent.gameObject;
+                GameObject settingsMenu = canvas.transform.GetChild(2).gameObject;
                 
-                mainMenu.GetComponent<MenuManager>().ShowMenu(settingsMenu);               
+                canvas.GetComponent<MenuManager>().ShowMenu(settingsMenu);               
             }
             else if (sceneName.Contains("Level"))
             {
